@@ -39,7 +39,7 @@ public class Bed : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(NGameMenu.Instance.State == NGameMenu.State.PLAYING)
+        if(NGameMenu.Instance.State == GameState.PLAYING)
         {
             timer -= Time.deltaTime;
             // Clamped to zero only while a crop exists; an empty bed keeps counting below zero and

@@ -51,18 +51,18 @@ public class Gamecontroller : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(NGameMenu.Instance.State == NGameMenu.State.PLAYING)
+        if(NGameMenu.Instance.State == GameState.PLAYING)
         {
             timer -= Time.deltaTime;
+            if (timer < 0)
+            {
+                timer = 0;
+            }
             minutes = Mathf.Floor(timer / 60);
             // For example, timer 125.4 gives minutes 2 and seconds 5, shown as "2 : 5" without
             // padding.
             seconds = Mathf.RoundToInt(timer % 60);
             Timer.text = minutes.ToString() + " : " + seconds.ToString();
-            if (timer < 0)
-            {
-                timer = 0;
-            }
             // Once time runs out this calls OpenGlav every frame; the tim check in Scor keeps its
             // countdown from restarting.
             if (timer == 0)

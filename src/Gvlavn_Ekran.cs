@@ -62,6 +62,9 @@ public class Gvlavn_Ekran : MonoBehaviour
             {
                 
                 gameObject.SetActive(false);
+                // Stores the remaining time captured in Scor under the same key that Start reads;
+                // only a won round has time left.
+                PlayerPrefs.SetFloat("Record", tum);
                 NGameMenu.Instance.OnWon();
             }
         }
@@ -75,8 +78,6 @@ public class Gvlavn_Ekran : MonoBehaviour
             if (tim == 0)
             {
                 gameObject.SetActive(false);
-                // Stores the remaining time captured in Scor under the same key that Start reads.
-                PlayerPrefs.SetFloat("Record", tum);
                 SoundPlayer.Instance.Play("lose");
                 NGameMenu.Instance.OnLost();
             }
@@ -85,7 +86,7 @@ public class Gvlavn_Ekran : MonoBehaviour
     public void Close()
     {
         // Closing only works mid-game; it returns to play by restoring the pause button.
-        if (NGameMenu.Instance.State == NGameMenu.State.PLAYING)
+        if (NGameMenu.Instance.State == GameState.PLAYING)
         {
             gameObject.SetActive(false);
             SoundPlayer.Instance.Play("win");
@@ -147,9 +148,9 @@ public class Gvlavn_Ekran : MonoBehaviour
             tim = 3;
             Finish = true;
         }
-        else if(Gold >= MaxGolde && Upgt >= UpdProc && Proi >= MaxProiz && Sobrano >= MaxSobr && tum <= 0 && tim == 0)
+        else if(tum <= 0 && tim == 0)
         {
-            // All targets met with no time left goes through End instead of Finish.
+            // No time left ends the round through End, whatever the targets.
             tim = 3;
             End = true;
         }

@@ -23,7 +23,7 @@ public class Panel_pokupki : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(NGameMenu.Instance.State == NGameMenu.State.PLAYING)
+        if(NGameMenu.Instance.State == GameState.PLAYING)
         {
             Price_Text.text = Price.ToString();
         }

@@ -51,9 +51,9 @@ public class Tiplica : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The countdown only runs in the Normal game state, so it stops while the game is in any
-        // other state.
-        if (NGameMenu.Instance.State == GameState.Normal)
+        // The countdown only runs while the game is playing, so it stops once the round is won or
+        // lost.
+        if (NGameMenu.Instance.State == GameState.PLAYING)
         {
             timer -= Time.deltaTime;
             // Clamping to exactly 0 is what lets the equality test below fire.
