@@ -192,7 +192,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
     }
@@ -242,15 +242,7 @@ namespace UnityEngine
                 {
                     parentTransform.children.Remove(this);
                 }
-                if (value == null)
-                {
-                    parentTransform = null;
-                    Engine.Roots.Add(gameObject);
-                }
-                else
-                {
-                    Attach(value);
-                }
+                Attach(value);
             }
         }
 
