@@ -62,9 +62,9 @@ public class Bed : MonoBehaviour
             else if (timer >0)
             {
                 EffectViros.GetComponent<ParticleSystem>().Stop();
-                // Height is a per-frame rise, so the plant gains H over timer seconds at 60 frames
-                // per second.
-                Target.transform.position = new Vector3(Target.transform.position.x, Target.transform.position.y + Height, Target.transform.position.z);
+                // Height is a rise per second, so the plant gains H over timer seconds at any frame
+                // rate.
+                Target.transform.position = new Vector3(Target.transform.position.x, Target.transform.position.y + Height * Time.deltaTime, Target.transform.position.z);
             }
         }
     }
@@ -103,23 +103,23 @@ public class Bed : MonoBehaviour
         if (Posadka.tag == "Carrot")
         {
             timer = tim * reduction;
-            // Rise per frame for a carrot is 0.314 / 30 / 60 ≈ 0.000174; on an upgraded bed it is
-            // 0.314 / 15 / 60 ≈ 0.000349.
-            Height = (H / timer) / 60f;
+            // Rise per second for a carrot is 0.314 / 30 ≈ 0.0105; on an upgraded bed it is
+            // 0.314 / 15 ≈ 0.0209.
+            Height = H / timer;
             GameObject Carrot = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y , Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f)) as GameObject;
             Target = Carrot;
         }
         else if (Posadka.tag == "Potato")
         {
             timer = tim * reduction;
-            Height = (H / timer) / 60f;
+            Height = H / timer;
             GameObject Pootat = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f)) as GameObject;
             Target = Pootat;
         }
         else if (Posadka.tag == "Strawberry")
         {
             timer = tim * reduction;
-            Height = (H / timer) / 60f;
+            Height = H / timer;
             // Strawberries spawn unrotated; carrots and potatoes are turned -90 degrees on x.
             GameObject Strawberrys = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
             Target = Strawberrys;

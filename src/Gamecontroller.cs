@@ -58,10 +58,10 @@ public class Gamecontroller : MonoBehaviour
             {
                 timer = 0;
             }
-            minutes = Mathf.Floor(timer / 60);
+            minutes = Mathf.Floor(Mathf.RoundToInt(timer) / 60);
             // For example, timer 125.4 gives minutes 2 and seconds 5, shown as "2 : 5" without
             // padding.
-            seconds = Mathf.RoundToInt(timer % 60);
+            seconds = Mathf.RoundToInt(timer) % 60;
             Timer.text = minutes.ToString() + " : " + seconds.ToString();
             // Once time runs out this calls OpenGlav every frame; the tim check in Scor keeps its
             // countdown from restarting.

@@ -62,7 +62,7 @@ public class Panel_Bed_Puchase : MonoBehaviour
             Target.GetComponent<Bed>().Posadka(CarrotPref,timer,Height);
             gameObject.SetActive(false);
         }
-        else
+        else if (Gold_Game < price)
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
@@ -87,7 +87,7 @@ public class Panel_Bed_Puchase : MonoBehaviour
             Target.GetComponent<Bed>().Posadka(StrawberryPref,timer,Height);
             gameObject.SetActive(false);
         }
-        else
+        else if (Gold_Game < price)
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
@@ -110,7 +110,7 @@ public class Panel_Bed_Puchase : MonoBehaviour
             SoundPlayer.Instance.Play("grow2");
             gameObject.SetActive(false);
         }
-        else
+        else if (Gold_Game < price)
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);

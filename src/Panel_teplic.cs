@@ -170,7 +170,7 @@ public class Panel_teplic : MonoBehaviour {
 			Target.GetComponent<Tiplica>().MassivBede=MassPosad;
             gameObject.SetActive(false);
         }
-        else
+        else if (Gold_Game < pr)
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
@@ -204,7 +204,7 @@ public class Panel_teplic : MonoBehaviour {
 			Target.GetComponent<Tiplica>().MassivBede = MassPosad;
             gameObject.SetActive(false);
         }
-        else
+        else if (Gold_Game < pr)
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
