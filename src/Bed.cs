@@ -106,14 +106,14 @@ public class Bed : MonoBehaviour
             // Rise per second for a carrot is 0.314 / 30 ≈ 0.0105; on an upgraded bed it is
             // 0.314 / 15 ≈ 0.0209.
             Height = H / timer;
-            GameObject Carrot = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y , Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f)) as GameObject;
+            GameObject Carrot = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y , Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f));
             Target = Carrot;
         }
         else if (Posadka.tag == "Potato")
         {
             timer = tim * reduction;
             Height = H / timer;
-            GameObject Pootat = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f)) as GameObject;
+            GameObject Pootat = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f));
             Target = Pootat;
         }
         else if (Posadka.tag == "Strawberry")
@@ -121,7 +121,7 @@ public class Bed : MonoBehaviour
             timer = tim * reduction;
             Height = H / timer;
             // Strawberries spawn unrotated; carrots and potatoes are turned -90 degrees on x.
-            GameObject Strawberrys = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(0f, 0f, 0f)) as GameObject;
+            GameObject Strawberrys = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(0f, 0f, 0f));
             Target = Strawberrys;
         }
     }

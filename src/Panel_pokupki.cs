@@ -73,7 +73,7 @@ public class Panel_pokupki : MonoBehaviour
                 Target.GetComponent<Tiplica>().Monet.SetActive(false);
                 // The greenhouse model is spawned and handed to Tiplica as Pref before LvlUp(0)
                 // runs.
-                GameObject Tepl = Instantiate(Tepl_1, Target.transform.position, Quaternion.Euler(0f, 90f, 0f)) as GameObject;
+                GameObject Tepl = Instantiate(Tepl_1, Target.transform.position, Quaternion.Euler(0f, 90f, 0f));
                 Target.GetComponent<Tiplica>().Pref = Tepl;
                 Target.GetComponent<Tiplica>().LvlUp(0);
 
@@ -84,7 +84,7 @@ public class Panel_pokupki : MonoBehaviour
                 SoundPlayer.Instance.Play("grow");
                 Control.GetComponent<Gamecontroller>().proiz += 16;
                 Target.GetComponent<Bed_Apples>().Monet.SetActive(false);
-                GameObject Pref = Instantiate(Apples, new Vector3(Target.transform.position.x - 1.31f, Target.transform.position.y, Target.transform.position.z), Quaternion.Euler(0f, 90f, 0f)) as GameObject;
+                GameObject Pref = Instantiate(Apples, new Vector3(Target.transform.position.x - 1.31f, Target.transform.position.y, Target.transform.position.z), Quaternion.Euler(0f, 90f, 0f));
                 // The orchard ripens 180 seconds after purchase and again after each harvest.
                 Target.GetComponent<Bed_Apples>().Rost(180, Pref);
             }

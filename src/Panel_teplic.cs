@@ -110,7 +110,7 @@ public class Panel_teplic : MonoBehaviour {
                 Control.GetComponent<Gamecontroller>().DelGold(price);
                 // The new model is spawned at the greenhouse position, turned 90 degrees about Y,
                 // before the old Pref is destroyed.
-                GameObject _Target = Instantiate(Tipl_2, Target.transform.position, Quaternion.Euler(0, 90f, 0)) as GameObject;
+                GameObject _Target = Instantiate(Tipl_2, Target.transform.position, Quaternion.Euler(0, 90f, 0));
                 Destroy (Target.GetComponent<Tiplica>().Pref);
                 Target.GetComponent<Tiplica>().LvlUp(2);
                 // x scales the seed cost. Tomatoes at this level cost 20 * 8 = 160.
@@ -154,7 +154,7 @@ public class Panel_teplic : MonoBehaviour {
 			{
 				// Plants sit 1.31 units along z from each bed.
 				GameObject _Target = Instantiate(Tomate, new Vector3(MassBed[i].transform.position.x, MassBed[i].transform.position.y, 
-				                                                     MassBed[i].transform.position.z + 1.31f), Quaternion.Euler(0,0,0)) as GameObject;
+				                                                     MassBed[i].transform.position.z + 1.31f), Quaternion.Euler(0,0,0));
 				// Gold is deducted inside the loop, once per bed, at the base price.
 				Control.GetComponent<Gamecontroller>().DelGold(price);
 				// Parenting each plant to the greenhouse lets GetComponentsInChildren find it
@@ -194,7 +194,7 @@ public class Panel_teplic : MonoBehaviour {
 			{
 				// Cucumbers are placed 0.25 higher than tomatoes, with the same z offset.
 				GameObject _Target = Instantiate(Cucu, new Vector3(MassBed[i].transform.position.x, MassBed[i].transform.position.y + 0.25f, 
-				                            MassBed[i].transform.position.z + 1.31f), Quaternion.Euler(0,0,0)) as GameObject;
+				                            MassBed[i].transform.position.z + 1.31f), Quaternion.Euler(0,0,0));
 				Control.GetComponent<Gamecontroller>().DelGold(price);
 				_Target.transform.parent = Target.transform;
 			}

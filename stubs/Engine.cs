@@ -14,10 +14,10 @@ namespace UnityEngine
         /// Clones a GameObject with its children and components as a root object at position; fields
         /// that point inside the original's hierarchy point at the clone's matching objects.
         /// </summary>
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = Clone((GameObject)original, map);
+            GameObject copy = Clone((GameObject)(Object)original, map);
             copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             foreach (var pair in map)
@@ -31,7 +31,7 @@ namespace UnityEngine
                 }
             }
             Engine.Roots.Add(copy);
-            return copy;
+            return (T)(Object)copy;
         }
 
         static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
