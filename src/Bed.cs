@@ -106,23 +106,20 @@ public class Bed : MonoBehaviour
             // Rise per second for a carrot is 0.314 / 30 ≈ 0.0105; on an upgraded bed it is
             // 0.314 / 15 ≈ 0.0209.
             Height = H / timer;
-            GameObject Carrot = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y , Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f));
-            Target = Carrot;
+            Target = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y , Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f));
         }
         else if (Posadka.tag == "Potato")
         {
             timer = tim * reduction;
             Height = H / timer;
-            GameObject Pootat = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f));
-            Target = Pootat;
+            Target = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(-90f, 0f, 0f));
         }
         else if (Posadka.tag == "Strawberry")
         {
             timer = tim * reduction;
             Height = H / timer;
             // Strawberries spawn unrotated; carrots and potatoes are turned -90 degrees on x.
-            GameObject Strawberrys = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(0f, 0f, 0f));
-            Target = Strawberrys;
+            Target = Instantiate(Posadka, new Vector3(Bed_visible.gameObject.transform.position.x - 1.31f, Bed_visible.gameObject.transform.position.y, Bed_visible.gameObject.transform.position.z), Quaternion.Euler(0f, 0f, 0f));
         }
     }
 }

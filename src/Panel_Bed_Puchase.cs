@@ -68,9 +68,8 @@ public class Panel_Bed_Puchase : MonoBehaviour
             gameObject.SetActive(false);
             // Shortfall is taken from the snapshot; for example, price 10 with 7 gold shows " -
             // 3".
-            float No = price - Gold_Game;
             gameObject.SetActive(false);
-            NoGold.GetComponent<No_Gold>().Nem(No);
+            NoGold.GetComponent<No_Gold>().Nem(price - Gold_Game);
         }
     }
     public void Purchase_Strawberry()
@@ -91,9 +90,8 @@ public class Panel_Bed_Puchase : MonoBehaviour
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
-            float No = price - Gold_Game;
             gameObject.SetActive(false);
-            NoGold.GetComponent<No_Gold>().Nem(No);
+            NoGold.GetComponent<No_Gold>().Nem(price - Gold_Game);
         }
     }
     public void Purchase_Potato()
@@ -114,9 +112,8 @@ public class Panel_Bed_Puchase : MonoBehaviour
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
-            float No = price - Gold_Game;
             gameObject.SetActive(false);
-            NoGold.GetComponent<No_Gold>().Nem(No);
+            NoGold.GetComponent<No_Gold>().Nem(price - Gold_Game);
         }
     }
     public void Update_Bed()
@@ -140,10 +137,9 @@ public class Panel_Bed_Puchase : MonoBehaviour
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
-            float No = price - Gold_Game;
             Update_panel.SetActive(false);
             gameObject.SetActive(false);
-            NoGold.GetComponent<No_Gold>().Nem(No);
+            NoGold.GetComponent<No_Gold>().Nem(price - Gold_Game);
         }
     }
     public void Up()

@@ -73,8 +73,7 @@ public class Panel_pokupki : MonoBehaviour
                 Target.GetComponent<Tiplica>().Monet.SetActive(false);
                 // The greenhouse model is spawned and handed to Tiplica as Pref before LvlUp(0)
                 // runs.
-                GameObject Tepl = Instantiate(Tepl_1, Target.transform.position, Quaternion.Euler(0f, 90f, 0f));
-                Target.GetComponent<Tiplica>().Pref = Tepl;
+                Target.GetComponent<Tiplica>().Pref = Instantiate(Tepl_1, Target.transform.position, Quaternion.Euler(0f, 90f, 0f));
                 Target.GetComponent<Tiplica>().LvlUp(0);
 
             }
@@ -96,8 +95,7 @@ public class Panel_pokupki : MonoBehaviour
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
-            float No = Price- Golde_All;
-            NoGold.GetComponent<No_Gold>().Nem(No);
+            NoGold.GetComponent<No_Gold>().Nem(Price - Golde_All);
         }
     }
 }
