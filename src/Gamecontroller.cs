@@ -14,7 +14,7 @@ public class Gamecontroller : MonoBehaviour
     public int Strawberry;
     public int Pumpkin;
     public int Potato;
-    bool Purchase;
+    bool Bought;
     GameObject PanelOpen;
     public GameObject Panel_Purchase;
     public GameObject Panel_Bed_Purchase;
@@ -83,18 +83,18 @@ public class Gamecontroller : MonoBehaviour
                     {
                         if (Hit.collider.gameObject.tag == "Bed")
                         {
-                            Purchase = Hit.collider.gameObject.GetComponent<Bed>().bought;
+                            Bought = Hit.collider.gameObject.GetComponent<Bed>().bought;
 
                         }
                         else if (Hit.collider.gameObject.tag == "Teplise")
                         {
-                            Purchase = Hit.collider.gameObject.GetComponent<Tiplica>().bought;
+                            Bought = Hit.collider.gameObject.GetComponent<Tiplica>().bought;
                         }
                         else if(Hit.collider.gameObject.tag == "Bed_Apples")
                         {
-                            Purchase = Hit.collider.gameObject.GetComponent<Bed_Apples>().bought;
+                            Bought = Hit.collider.gameObject.GetComponent<Bed_Apples>().bought;
                         }
-                        if (Purchase == true)
+                        if (Bought == true)
                         {
                             // States are compared by enum name strings, so renaming Free or Viros
                             // in Bed, Tiplica or Bed_Apples breaks these checks.
@@ -186,7 +186,7 @@ public class Gamecontroller : MonoBehaviour
                                 Time_Panel.GetComponent<Rost>().Rostet(Hit.collider.gameObject);
                             }
                         }
-                        else if (Purchase == false)
+                        else if (Bought == false)
                         {
                             // Unbought objects of all three kinds open the shared purchase panel.
                             Panel_Purchase.SetActive(true);

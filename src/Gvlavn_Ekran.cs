@@ -27,7 +27,7 @@ public class Gvlavn_Ekran : MonoBehaviour
     bool Finish;
     bool End;
     float tim;
-    float tum;
+    float timeLeft;
     public GameObject Control;
     float Record;
     public UILabel RecordText;
@@ -64,7 +64,7 @@ public class Gvlavn_Ekran : MonoBehaviour
                 gameObject.SetActive(false);
                 // Stores the remaining time captured in Scor under the same key that Start reads;
                 // only a won round has time left.
-                PlayerPrefs.SetFloat("Record", tum);
+                PlayerPrefs.SetFloat("Record", timeLeft);
                 NGameMenu.Instance.OnWon();
             }
         }
@@ -96,7 +96,7 @@ public class Gvlavn_Ekran : MonoBehaviour
     public void Scor(float Gold,float Upgt,float Proi,float Sobrano)
     {
         // Remaining round time at the moment the results were requested.
-        tum = Control.GetComponent<Gamecontroller>().timer;
+        timeLeft = Control.GetComponent<Gamecontroller>().timer;
         Golden.text = Gold.ToString() + "  / " + MaxGolde.ToString();
         Upgate.text = Upgt.ToString() + "  / " + UpdProc.ToString();
         Proiz.text = Proi.ToString() + "  / " + MaxProiz.ToString();
@@ -143,12 +143,12 @@ public class Gvlavn_Ekran : MonoBehaviour
         }
         // The tim == 0 check stops repeated Scor calls from restarting the 3 second countdown once
         // it is running.
-        if(Gold >= MaxGolde && Upgt >= UpdProc && Proi >= MaxProiz && Sobrano >= MaxSobr && tum > 0 && tim == 0)
+        if(Gold >= MaxGolde && Upgt >= UpdProc && Proi >= MaxProiz && Sobrano >= MaxSobr && timeLeft > 0 && tim == 0)
         {
             tim = 3;
             Finish = true;
         }
-        else if(tum <= 0 && tim == 0)
+        else if(timeLeft <= 0 && tim == 0)
         {
             // No time left ends the round through End, whatever the targets.
             tim = 3;

@@ -10,7 +10,7 @@ public class Panel_pokupki : MonoBehaviour
     public UILabel Price_Text;
     public GameObject Target;
     GameObject Control;
-    float Golde_All;
+    float Gold_Game;
     public GameObject Tepl_1;
     public GameObject Apples;
     public UILabel TextProiz;
@@ -46,7 +46,7 @@ public class Panel_pokupki : MonoBehaviour
             TextProiz.text = "+ 16";
             Price = Target_Price.GetComponent<Bed_Apples>().Price;
         }
-        Golde_All = Golden;
+        Gold_Game = Golden;
         Target = Target_Price;
     }
     public void Close()
@@ -56,7 +56,7 @@ public class Panel_pokupki : MonoBehaviour
     public void Pokupka()
     {
         // Checks against the gold captured in Vivod, not the live total.
-        if (Golde_All >= Price)
+        if (Gold_Game >= Price)
         {
             if (Target.tag == "Bed")
             {
@@ -95,7 +95,7 @@ public class Panel_pokupki : MonoBehaviour
         {
             NoGold.SetActive(true);
             gameObject.SetActive(false);
-            NoGold.GetComponent<No_Gold>().Nem(Price - Golde_All);
+            NoGold.GetComponent<No_Gold>().Nem(Price - Gold_Game);
         }
     }
 }
