@@ -58,7 +58,7 @@ public class Gamecontroller : MonoBehaviour
             {
                 timer = 0;
             }
-            minutes = Mathf.Floor(Mathf.RoundToInt(timer) / 60);
+            minutes = Mathf.RoundToInt(timer) / 60;
             // For example, timer 125.4 gives minutes 2 and seconds 5, shown as "2 : 5" without
             // padding.
             seconds = Mathf.RoundToInt(timer) % 60;

@@ -39,7 +39,7 @@ public class Gvlavn_Ekran : MonoBehaviour
         tim = 0;
         // Saved in seconds; for example, 95 shows as "1 : 35".
         Record = PlayerPrefs.GetFloat("Record", 0);
-        minutes = Mathf.Floor(Mathf.RoundToInt(Record) / 60);
+        minutes = Mathf.RoundToInt(Record) / 60;
         seconds = Mathf.RoundToInt(Record) % 60;
         RecordText.text = minutes.ToString() + " : " + seconds.ToString();
         
